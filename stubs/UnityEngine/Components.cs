@@ -109,7 +109,7 @@ namespace UnityEngine.Events
 
     public class UnityEvent
     {
-        readonly List<UnityAction> listeners = new List<UnityAction>();
+        readonly List<UnityAction> listeners = new();
 
         public void AddListener(UnityAction call) => listeners.Add(call);
 

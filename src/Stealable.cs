@@ -32,6 +32,10 @@ public class Stealable : MonoBehaviour
             // Needs an object tagged EndPoint that carries a ScoreSystem.
             GameObject.FindGameObjectWithTag(Tags.endPoint).GetComponent<ScoreSystem>().AddToScore(pointsWorth);
             hasBeenStolen = true;
+            AudioSource src = gameObject.GetComponent<AudioSource>();
+            if (src != null)
+                src.Play();
+
             switch (type)
             {
                 case Type.Disappear:
@@ -41,10 +45,6 @@ public class Stealable : MonoBehaviour
                     transform.GetComponent<SpriteRenderer>().sprite = stolenSprite;
                     break;
             }
-
-            AudioSource src = gameObject.GetComponent<AudioSource>();
-            if (src != null)
-                src.Play();
 
             // The effect is placed at the item's position even if the item has just been hidden.
             if (moneyEffect != null)

@@ -151,7 +151,8 @@ public class WaveHitTests : SceneTest
         Wave.createWave(origin, right, 180, 3, 40, true, false);
         Engine.Step(10);
         Assert.Equal(2, Waves.Length);
-        Assert.All(Waves, w => Assert.Equal(1, w.GetComponent<LineRenderer>().numPositions));
+        // Each piece of the line is drawn by its own rightmost point.
+        Assert.All(Waves.Select(w => w.GetComponent<LineRenderer>()), r => Assert.True(r.enabled && r.numPositions == 1));
     }
 
     [Fact]

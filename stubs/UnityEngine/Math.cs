@@ -27,7 +27,6 @@ public struct Vector3
 
     public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
-    public static Vector3 up => new Vector3(0, 1, 0);
     public static Vector3 forward => new Vector3(0, 0, 1);
     public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
     public Vector3 normalized => magnitude > 1e-5f ? this * (1 / magnitude) : new Vector3();

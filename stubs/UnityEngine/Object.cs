@@ -90,7 +90,7 @@ public class Component : Object
     internal bool awoken, started;
     public GameObject gameObject { get; internal set; }
     public Transform transform => gameObject.transform;
-    public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+    public string tag => gameObject.tag;
 
     public bool CompareTag(string tag) => gameObject.tag == tag;
     public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();

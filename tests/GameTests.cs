@@ -171,17 +171,21 @@ public class WaveHitTests : SceneTest
 
 public class SleepingOwnerTests : SceneTest
 {
+    static void Shout(int frames = 1)
+    {
+        Wave.createWave(origin, right, 360, 4, 40);
+        Engine.Step(frames);
+    }
+
     [Fact]
     public void NoiseWakesOwner()
     {
         SleepingOwnerScript owner = Owner(0, 30);
         Engine.Step();
-        Wave.createWave(origin, right, 360, 4, 40);
-        Engine.Step();
+        Shout();
         Assert.Equal(27.99f, owner.noiseSlider.value, 3);
         Assert.Equal(-1, loaded);
-        Wave.createWave(origin, right, 360, 4, 40);
-        Engine.Step();
+        Shout();
         Assert.Equal(4, loaded);
     }
 
@@ -191,8 +195,7 @@ public class SleepingOwnerTests : SceneTest
         SleepingOwnerScript owner = Owner(0, 10);
         owner.SetDelay(5);
         Engine.Step();
-        Wave.createWave(origin, right, 360, 4, 40);
-        Engine.Step(4);
+        Shout(4);
         Assert.Equal(-1, loaded);
         Assert.Equal(10, owner.noiseSlider.value);
         Engine.Step();
@@ -204,8 +207,7 @@ public class SleepingOwnerTests : SceneTest
     {
         SleepingOwnerScript owner = Owner(6, 100);
         Engine.Step();
-        Wave.createWave(origin, right, 360, 4, 40);
-        Engine.Step();
+        Shout();
         Assert.Equal(3.99f, owner.noiseSlider.value, 3);
     }
 }

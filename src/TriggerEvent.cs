@@ -13,11 +13,24 @@ public class TriggerEvent : MonoBehaviour
     public bool shouldPressKey = true;
     public KeyCode key = KeyCode.E;
     bool triggeredEvent;
+    bool keyPressed, stepped;
 
     // Use this for initialization
     void Start()
     {
 
+    }
+
+    void FixedUpdate()
+    {
+        stepped = true;
+    }
+
+    void Update()
+    {
+        // A press in a frame with no physics step is kept for the next step.
+        keyPressed = !stepped && (keyPressed || Input.GetKeyDown(key));
+        stepped = false;
     }
 
     void OnTriggerEnter2D(Collider2D other)
@@ -41,12 +54,9 @@ public class TriggerEvent : MonoBehaviour
         if ((oneTimeUse && !triggeredEvent) || !oneTimeUse)
         {
             // Stay fires every physics step, but GetKeyDown is true for only one frame, so a press
-            // can be missed.
-            if (!shouldPressKey || Input.GetKeyDown(key))
+            // from a frame with no step is kept by Update.
+            if (!shouldPressKey || Input.GetKeyDown(key) || keyPressed)
             {
-                // This is set before the tag check, so with oneTimeUse a collider with the wrong
-                // tag still uses up the trigger.
-                triggeredEvent = true;
                 if (useTag)
                 {
                     // Only the first matching tag fires the event, even if the tag is listed more
@@ -55,6 +65,7 @@ public class TriggerEvent : MonoBehaviour
                     {
                         if (tags[i] == tag)
                         {
+                            triggeredEvent = true;
                             if (unityEvent != null)
                             {
                                 unityEvent.Invoke();
@@ -65,6 +76,7 @@ public class TriggerEvent : MonoBehaviour
                 }
                 else
                 {
+                    triggeredEvent = true;
                     if (unityEvent != null)
                     {
                         unityEvent.Invoke();

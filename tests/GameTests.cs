@@ -327,6 +327,7 @@ public class TriggerEventTests : SceneTest
     public void NeedsKeyAndFiresOnceWhenOneTimeUse()
     {
         Zone(true, true);
+        Make(0, 0, 0.5f).AddComponent<Rigidbody2D>(); // an unlisted tag must not use it up
         Player();
         Engine.Step(3);
         Assert.Equal(0, stayed);

@@ -21,14 +21,13 @@ public class PlayerScript : MonoBehaviour
         // Velocity is multiplied by the step time, so speed has to be tuned large to make up for
         // it.
         rb.velocity = new Vector2(inputx * speed * Time.deltaTime, inputy * speed * Time.deltaTime);
-
-        // GetKeyDown inside FixedUpdate can miss a press that falls between physics steps.
-        if (Input.GetKeyDown(KeyCode.Escape))
-            Application.LoadLevel(0);
     }
     // Update is called once per frame
     void Update()
     {
+        if (Input.GetKeyDown(KeyCode.Escape))
+            Application.LoadLevel(0);
+
         // Look At Mouse LOL
         var mousePos = (Vector2)cam.ScreenToWorldPoint(Input.mousePosition);
 

@@ -13,12 +13,12 @@ public abstract class ReactOnNoise : MonoBehaviour
     {
         // Every instance subscribes to the static event, so it has to unsubscribe in OnDestroy or
         // dead objects would keep getting calls.
-        Wave.waveFired += new System.EventHandler<Wave.WaveEventArgs>(noiseMade);
+        Wave.waveFired += noiseMade;
     }
 
     void OnDestroy()
     {
-        Wave.waveFired -= new System.EventHandler<Wave.WaveEventArgs>(noiseMade);
+        Wave.waveFired -= noiseMade;
     }
 
 	void FixedUpdate () 
